@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ClickableButtonBackToMainMenu : ClickableObject {
+
+	public override void Select() {	
+		GameObject soundManager = GameObject.Find("soundManager");
+		SoundPlayer soundPlayer = soundManager.GetComponent<SoundPlayer>();  
+		if (soundPlayer == null) {
+			Debug.LogError("No sound manager found...");
+		}
+		soundPlayer.PlayButtonClickSound();
+		
+		GameObject rootScene = GameObject.Find("rootScene");
+		RootSceneScript rootScript = rootScene.GetComponent<RootSceneScript>();		
+		// Returns to the main menu without changing any saved progress.
+		rootScript.LoadNewLevel("mainMenu", true);
+	}
+}

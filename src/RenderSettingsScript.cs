@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class RenderSettingsScript : MonoBehaviour {
+	
+	public Color ambientLight;
+
+	/// <summary>
+	/// Reset runs in the editor, capturing the scene's current ambient light.
+	/// </summary>
+	void Reset () {
+		ambientLight = RenderSettings.ambientLight;
+	}
+	
+	void Awake () {
+		
+			
+	}
+	
+}
