@@ -74,7 +74,7 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		internal bool activeInHierarchy {
+		public bool activeInHierarchy {
 			get {
 				for (Transform t = transform; t != null; t = t.parent) {
 					if (!t.gameObject.active) {
