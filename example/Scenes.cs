@@ -291,6 +291,7 @@ public static class Scenes {
 		script.medalJumps = Shown("medalJumps", popup, 8, 2, -1, false);
 		script.medalFlips = Shown("medalFlips", popup, 8, 0, -1, false);
 		script.textNewWorldUnlocked = Text("textNewWorldUnlocked", popup, 0, -3, -1, false);
+		script.textNewWorldUnlocked.GetComponent<TextMesh>().text = "New world unlocked!";
 		script.particlesPrefab = Prefab("particles", root);
 		GameObject nextScreen = Button<ClickableButtonNextLevelCompleteScreen>("nextScreen", root, -17, -10, -36);
 		nextScreen.active = false;

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,15 @@ public abstract class GameTest {
 			shown = Program.Run(command);
 		}
 		return shown;
+	}
+
+	/// <summary>
+	/// Frames until the condition holds, 1000 at the most.
+	/// </summary>
+	protected static void WaitFor(Func<bool> condition) {
+		for (int i = 0; i < 1000 && !condition(); i++) {
+			Program.Run("wait 1");
+		}
 	}
 
 	protected static string Level() {
