@@ -13,7 +13,7 @@ public class RenderSettingsScript : MonoBehaviour {
 	
 	void Awake () {
 		
-			
+		RenderSettings.ambientLight = ambientLight;
 	}
 	
 }

@@ -87,6 +87,17 @@ public class RootSceneScript : MonoBehaviour {
 	}
 	
 	public void ChangeMusic(string level){
+		
+		// A level of world W plays worldMusic[W]; every other scene plays the level select music.
+		AudioClip music = levelSelectMusic;
+		if(level.StartsWith("level")){
+			music = worldMusic[int.Parse(level.Substring(5,1))];
+		}
+		
+		if(audio.clip != music){
+			audio.clip = music;
+			audio.Play();
+		}
 	}
 	
 	public void RestartLevel(){
