@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 	public enum ForceMode {
-		Force,
 		VelocityChange
 	}
 
@@ -47,11 +46,7 @@ namespace UnityEngine {
 		}
 
 		public void AddForce(Vector3 force, ForceMode mode) {
-			if (mode == ForceMode.VelocityChange) {
-				velocity = velocity + force;
-			} else {
-				AddForce(force);
-			}
+			velocity = velocity + force;
 		}
 	}
 
