@@ -203,6 +203,35 @@ public class PlayTests : GameTest {
 	}
 
 	[Fact]
+	public void LastLevelLeftUnlocksTheSecretWorldAndLastMedalsEarnAllStars() {
+		for (int i = 0; i < 7; i++) {
+			for (int j = 0; j < 9; j++) {
+				if (i + j > 0) {
+					PersistentData.SetLevelCompleted("level" + i + "_" + j, 5f);
+				}
+			}
+		}
+		Play(0, 0);
+		Complete();
+		Assert.Equal("secretWorldUnlockedBG", GameObject.Find("levelCompletePopup").renderer.material.mainTexture.name);
+		Assert.True(PersistentData.IsWorldUnlocked(7));
+
+		Program.Start(RuntimePlatform.Android, null);
+		for (int i = 0; i < 8; i++) {
+			for (int j = 0; j < 9; j++) {
+				if (i + j > 0) {
+					PersistentData.SetHasTimeMedal("level" + i + "_" + j);
+					PersistentData.SetHasMinJumpsMedal("level" + i + "_" + j);
+					PersistentData.SetHasMinRotateMedal("level" + i + "_" + j);
+				}
+			}
+		}
+		Play(0, 0);
+		Complete();
+		Assert.Equal("allStarsAchievedBG", GameObject.Find("levelCompletePopup").renderer.material.mainTexture.name);
+	}
+
+	[Fact]
 	public void SpikesRestartTheLevelUntilItIsComplete() {
 		Play(0, 0);
 		GameEngine first = Engine();
