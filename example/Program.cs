@@ -64,7 +64,8 @@ public static class Program {
 	}
 
 	static void Tap(float x, float y) {
-		if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer) {
+		if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor
+			|| Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor) {
 			Input.mousePosition = new Vector3(x, y, 0);
 			Input.mouseButtonDown = true;
 		} else {
