@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sprite-sheet animation with three states. MOVING and INTERACTED loop their frame ranges; IDLE
-/// starts no playback and leaves the current frame showing.
+/// stops playback and leaves the current frame showing.
 /// </summary>
 public class AnimAnimation : Animation2D {
 
@@ -47,6 +47,7 @@ public class AnimAnimation : Animation2D {
  		state = type;
 		switch (state) {
 			case AnimationType.IDLE: {
+				direction = 0;
 				break;
 			}
 			case AnimationType.MOVING: {

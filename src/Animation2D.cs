@@ -16,7 +16,7 @@ public class Animation2D : MonoBehaviour {
 	private WrapMode mode;
 	private int curFrame;
 	private float speed = 1.0f;
-	private int direction = 1;
+	protected int direction = 1;
 	
 	private Vector2 size;
 	private Vector2 halfPixel;

@@ -50,6 +50,7 @@ public class PickupAnimation : Animation2D {
 		switch(state)
 		{
 			case AnimationType.IDLE:
+				direction = 0;
 				break;
 			case AnimationType.ANIMATING:
 				renderer.enabled = true;

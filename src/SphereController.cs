@@ -296,7 +296,7 @@ public class SphereController : MonoBehaviour {
 				
 				// Five rays spread from -(radius-0.05) across the foot, keeping 0.05 inside each
 				// edge.
-				float offset = i* ((radius * 2f -0.1f)/ 5f) - ( radius - 0.05f);
+				float offset = i* ((radius * 2f -0.1f)/ 4f) - ( radius - 0.05f);
 				if(orientation == Orientation.up || orientation == Orientation.down)
 				{
 

@@ -94,6 +94,8 @@ public class WarningTextController : MonoBehaviour {
 				curColor.a = 1;
 				renderer.material.color = curColor;
 				
+		}else if(state == State.countingDown){
+				state = State.hidden;
 		}
 		
 		

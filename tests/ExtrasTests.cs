@@ -157,6 +157,7 @@ public class ExtrasTests : GameTest {
 
 		animation.SendMessage("AnimationDone");
 		Assert.Equal(AnimAnimation.AnimationType.IDLE, animation.GetAnimation());
+		Assert.Single(Frames(animation.gameObject, 20));
 	}
 
 	[Fact]
@@ -178,6 +179,11 @@ public class ExtrasTests : GameTest {
 		Do("wait 4");
 		Assert.NotEqual(offset.x, pickup.renderer.material.mainTextureOffset.x);
 		Assert.Equal(new Vector2(1 / 7f, 1), pickup.renderer.material.mainTextureScale);
+
+		pickup.GetComponent<PickupAnimation>().SetAnimation(PickupAnimation.AnimationType.IDLE);
+		offset = pickup.renderer.material.mainTextureOffset;
+		Do("wait 20");
+		Assert.Equal(offset, pickup.renderer.material.mainTextureOffset);
 	}
 
 	[Fact]
