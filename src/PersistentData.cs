@@ -26,8 +26,7 @@ public class PersistentData : MonoBehaviour {
 	public static float GetTimeScore(string levelName){
 		
 		if(PlayerPrefs.HasKey(levelName)){
-			float previousTimeScore = PlayerPrefs.GetFloat(levelName);
-			return previousTimeScore;
+			return PlayerPrefs.GetFloat(levelName);
 		}else{
 			
 			// -1 marks a level with no stored time, since a real time is never negative.
@@ -141,11 +140,11 @@ public class PersistentData : MonoBehaviour {
 		}
 		
 		if(allWorlds){
-			int temp = PlayerPrefs.GetInt("levelProgress100");
+			int unlockedWorlds = PlayerPrefs.GetInt("levelProgress100");
 			
 			// Unlocks world 7 only if progress is still below it, so repeat calls do not lower the
 			// stored world.
-			if(temp < 7){
+			if(unlockedWorlds < 7){
 				UnlockNewWorld(7);
 			}
 			
@@ -237,7 +236,7 @@ public class PersistentData : MonoBehaviour {
 	
 	// Returnerar true om man uppnår 8 avklarade banor i en värld och detta leder till att en ny värld inkomnar.
 	public static bool SetLevelCompleted(string levelName, float time){
-		bool temp = false;
+		bool newWorldUnlocked = false;
 		
 		if(CurrentLevelHasBeenCompleted(levelName)){
 			
@@ -270,7 +269,7 @@ public class PersistentData : MonoBehaviour {
 						if(unlockedWorlds < (int.Parse(world) +1)){
 						
 							//unlocka ny värld
-							temp = true;
+							newWorldUnlocked = true;
 							UnlockNewWorld(int.Parse(world) + 1);
 						}
 						
@@ -284,7 +283,7 @@ public class PersistentData : MonoBehaviour {
 		// Runs for first and repeat completions alike, so the best time is always updated.
 		SetTimeScore(levelName, time);
 		
-		return temp;
+		return newWorldUnlocked;
 		
 		
 	}
