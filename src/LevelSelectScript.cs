@@ -63,16 +63,16 @@ public class LevelSelectScript : ClickableObject
                     if (PersistentData.GetHasJumpsMedal (name)) {
                         // Find returns null if a medal child has a different name, and the next
                         // line would then throw.
-                        Transform medalt2 = transform.Find ("medal2_jumps");
-                        medalt2.renderer.enabled = true;
+                        Transform medalJumps = transform.Find ("medal2_jumps");
+                        medalJumps.renderer.enabled = true;
                     }
                     if (PersistentData.GetHasRotateMedal (name)) {
-                        Transform medalt3 = transform.Find ("medal3_rotations");
-                        medalt3.renderer.enabled = true;
+                        Transform medalFlips = transform.Find ("medal3_rotations");
+                        medalFlips.renderer.enabled = true;
                     }
                     if (PersistentData.GetHasTimeMedal (name)) {
-                        Transform medalt1 = transform.Find ("medal1_speed");
-                        medalt1.renderer.enabled = true;
+                        Transform medalTime = transform.Find ("medal1_speed");
+                        medalTime.renderer.enabled = true;
                     }
                     
                     renderer.material.mainTexture = levelCompleted;
@@ -102,17 +102,17 @@ public class LevelSelectScript : ClickableObject
 		        if (rootScript != null)
 		        {
                     // Reset hilites if any are enabled
-                    GameObject[] objs = GameObject.FindGameObjectsWithTag ("hilite");
-                    foreach (GameObject hilite in objs)
+                    GameObject[] hilites = GameObject.FindGameObjectsWithTag ("hilite");
+                    foreach (GameObject hilite in hilites)
                     {
                         hilite.renderer.enabled = false;
                         hilite.animation.Stop();
                     }
                     
                     // Hilite this level's button
-                    Transform hilitez = transform.GetChild (0);
-                    hilitez.renderer.enabled = true;
-                    hilitez.animation.Play();
+                    Transform ownHilite = transform.GetChild (0);
+                    ownHilite.renderer.enabled = true;
+                    ownHilite.animation.Play();
 
 			        // The last-selected level is saved after the load call, so the save depends on
 			        // this method keeping on running after LoadNewLevel.
