@@ -30,11 +30,11 @@ public class ScoreSheetController : MonoBehaviour {
 		// vad är raden med data för banan
 		for(int i = 0;i < sheetRows.Length-1; i++){
 			
-			string[] str = sheetRows[i].Split(';');
+			string[] scoreRow = sheetRows[i].Split(';');
 			
-			if(str[0] == level){
+			if(scoreRow[0] == level){
 				
-				return str;
+				return scoreRow;
 				
 			}
 			
