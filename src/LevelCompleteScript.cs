@@ -10,17 +10,17 @@ public class LevelCompleteScript : MonoBehaviour
     /// On-screen position the popup jumps to once the fade reaches its midpoint.
     /// </summary>
     private Vector3 finalPosition = new Vector3 (-16.97f, 6.7f, -33f);
-    public UnityEngine.Texture originalBackgroundTexture;
+    public Texture originalBackgroundTexture;
 
-    public UnityEngine.Texture secretWorldUnlockedTextureBG;
-    public UnityEngine.Texture allLevelsCompletedTextureBG;
-    public UnityEngine.Texture allStarsAchievedTextureBG;
-    public UnityEngine.Texture completeAllLevelsTextureBG;
+    public Texture secretWorldUnlockedTextureBG;
+    public Texture allLevelsCompletedTextureBG;
+    public Texture allStarsAchievedTextureBG;
+    public Texture completeAllLevelsTextureBG;
 
-    public UnityEngine.Texture secretWorldUnlockedImage;
-    public UnityEngine.Texture allLevelsCompletedImage;
-    public UnityEngine.Texture allStarsAchievedImage;
-    public UnityEngine.Texture completeAllLevelsImage;
+    public Texture secretWorldUnlockedImage;
+    public Texture allLevelsCompletedImage;
+    public Texture allStarsAchievedImage;
+    public Texture completeAllLevelsImage;
 
     public GameObject congratsMessage;
     public GameObject congratsHeader;

@@ -7,9 +7,9 @@ using System.Linq;
 /// </summary>
 public class LevelSelectScript : ClickableObject
 {
-    public UnityEngine.Texture levelLocked;
-    public UnityEngine.Texture levelUnlocked;
-    public UnityEngine.Texture levelCompleted;
+    public Texture levelLocked;
+    public Texture levelUnlocked;
+    public Texture levelCompleted;
     public GameObject levelNumber;
     public Material textLocked;
 
