@@ -23,7 +23,7 @@ public class Animation2D : MonoBehaviour {
 	
 	protected virtual void Awake() {
 		size = new Vector2(1.0f / numHorizontalTiles, 1.0f / numVerticalTiles);
-		halfPixel = new Vector2(0.5f/(float)renderer.material.mainTexture.width, 0.5f/(float)renderer.material.mainTexture.height);
+		halfPixel = new Vector2(0.5f/renderer.material.mainTexture.width, 0.5f/renderer.material.mainTexture.height);
 		halfPixel = new Vector2(0,0);
 	}
 	

@@ -16,7 +16,7 @@ public class PickupScript : MonoBehaviour {
 		// null.
 		GameObject gameEngine = GameObject.Find("gameEngine");
 		
-		GameEngine gEngine = gameEngine.GetComponent<GameEngine>() as GameEngine;
+		GameEngine gEngine = gameEngine.GetComponent<GameEngine>();
 		
 		gEngine.AddPickupCollected();
 			

@@ -65,7 +65,7 @@ public class SphereController : MonoBehaviour {
 		
 		GameObject gameEngine = GameObject.Find("gameEngine");
 		
-		GameEngine gEngine = gameEngine.GetComponent<GameEngine>() as GameEngine;
+		GameEngine gEngine = gameEngine.GetComponent<GameEngine>();
 		
 		gEngine.StartTimer(this);
 
