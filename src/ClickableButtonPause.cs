@@ -17,7 +17,7 @@ public class ClickableButtonPause : ClickableObject
 	void Start() {	
 		menuController = transform.parent.GetComponent<IngameMenuController>();
 		// Starts with the pause icon because the game starts unpaused.
-		renderer.material.mainTexture = icons[0];
+		renderer.material.mainTexture = icons[(int)Icon.pause];
 		
 		GameObject soundManager = GameObject.Find("soundManager");
 		soundPlayer = soundManager.GetComponent<SoundPlayer>();  
